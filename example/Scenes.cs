@@ -17,6 +17,7 @@ static class Scenes {
 		shown.Clear();
 		sliders.Clear();
 		if (scene == "HomeScreen") HomeScreen();
+		else if (scene == "Shopping") Shopping();
 		else Debug.Log("scene " + scene + " asked for");
 	}
 
@@ -37,6 +38,61 @@ static class Scenes {
 		c.exitButton = Button("exitButton");
 		c.dialogPanel = Show(Make("dialogPanel"));
 		Label("loadingText", c.dialogPanel).text = "Loading...";
+	}
+
+	// A camera at z -10 looks at five balls in a row at the screen's middle height, ball i at x
+	// (i - 2) × 1.5, so that touches at x 27, 193, 360, 527 and 693 reach them; masks stand in front.
+	static void Shopping() {
+		GameObject root = Make("Shopping");
+		Shopping s = root.AddComponent<Shopping>();
+		root.AddComponent<AudioSource>();
+		controller = s;
+		s.clickSound = Clip("clickSound");
+		s.unlockSound = Clip("unlockSound");
+		s.upgradeParam = "";
+		GameObject cam = Make("camera", null, 0, 0, -10);
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>();
+		s.header = Label("header");
+		s.header.text = "Select ball";
+		s.coinsText = Label("coinsText");
+		s.ballGroup = Make("ballGroup");
+		s.balls = new GameObject[5];
+		s.masks = new GameObject[5];
+		s.unlockEffect = new ParticleSystem[5];
+		for (int i = 0; i < 5; i++) {
+			s.balls[i] = Show(Make("ball" + i, s.ballGroup, (i - 2) * 1.5f));
+			s.balls[i].AddComponent<ParticleSystem>();
+			s.balls[i].AddComponent<Animator>();
+			Box(s.balls[i], 1, 1, 1);
+			if (i > 0) Box(s.masks[i] = Show(Make("mask" + i, s.ballGroup, (i - 2) * 1.5f, 0, -1)), 1.2f, 1.2f, 0.2f);
+			s.unlockEffect[i] = Show(Make("unlockEffect" + i)).AddComponent<ParticleSystem>();
+		}
+		s.nextButton = Button("nextButton");
+		s.backButton = Button("backButton");
+		s.panel = Show(Make("panel"));
+		s.speedText = Label("speedText", s.panel);
+		s.speedSlider = Slider("speed", s.panel, 10, 15, 14);
+		s.driftText = Label("driftText", s.panel);
+		s.driftSlider = Slider("drift", s.panel, 0.05f, 0.1f, 0.08f);
+		s.massText = Label("massText", s.panel);
+		s.massSlider = Slider("mass", s.panel, 1, 6, 5);
+		s.upgradeButtons = new[] { Button("speedUpgrade", s.panel).gameObject, Button("driftUpgrade", s.panel).gameObject, Button("massUpgrade", s.panel).gameObject };
+		s.buyPanel = Show(Make("buyPanel"));
+		s.details = Label("details", s.buyPanel);
+		Button("payButton", s.buyPanel);
+		Button("cancelButton", s.buyPanel);
+		s.dialogPanel = Show(Make("dialogPanel"));
+		s.dialog = Label("dialog", s.dialogPanel);
+		Button("okButton", s.dialogPanel);
+	}
+
+	static Slider Slider(string name, GameObject parent, float min, float max, float value) {
+		Slider slider = sliders[name] = Show(Make(name + "Slider", parent)).AddComponent<Slider>();
+		slider.minValue = min;
+		slider.maxValue = max;
+		slider.value = value;
+		return slider;
 	}
 
 	static GameObject Make(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0) {
