@@ -18,7 +18,7 @@ static class Scenes {
 		sliders.Clear();
 		if (scene == "HomeScreen") HomeScreen();
 		else if (scene == "Shopping") Shopping();
-		else Debug.Log("scene " + scene + " asked for");
+		else MainGame();
 	}
 
 	static void HomeScreen() {
@@ -85,6 +85,97 @@ static class Scenes {
 		s.dialogPanel = Show(Make("dialogPanel"));
 		s.dialog = Label("dialog", s.dialogPanel);
 		Button("okButton", s.dialogPanel);
+	}
+
+	// The ball rests at y 5.5 on a road 4 wide whose top is at 5; land lies far below on either side.
+	// The jump is 60 ahead, coins 80 ahead, water 150 ahead and the bomb 350 ahead.
+	static void MainGame() {
+		GameObject ball = Show(Make("ball", null, 0, 5.5f, 0));
+		BallController b = ball.AddComponent<BallController>();
+		ball.AddComponent<AudioSource>();
+		ball.AddComponent<Rigidbody>();
+		ball.AddComponent<MeshRenderer>();
+		Box(ball, 1, 1, 1);
+		Show(Make("splash", ball, 0, 5.5f)).AddComponent<ParticleSystem>();
+		controller = b;
+		b.materials = new Material[5];
+		for (int i = 0; i < 5; i++) b.materials[i] = new Material("ball" + i, new Color(i / 4f, 0, 1 - i / 4f));
+		b.force = 10;
+		b.incrSpeed = 0.1f;
+		b.switchOffset = 100;
+		b.buttonSelected = "";
+		b.soundOnImg = Image("soundOn");
+		b.soundOffImg = Image("soundOff");
+		b.dropSound = Clip("dropSound");
+		b.flySound = Clip("flySound");
+		b.bumpSound = Clip("bumpSound");
+		b.collectSound = Clip("collectSound");
+		b.moveSound = Clip("moveSound");
+		b.clickSound = Clip("clickSound");
+		b.cheerSound = Clip("cheerSound");
+		b.planeSound = Clip("planeSound");
+		b.windSound = Clip("windSound");
+		b.gameOverText = Label("gameOverText");
+		b.distanceText = Label("distanceText");
+		b.fuelText = Label("fuelText");
+		b.saveMeText = Label("saveMeText");
+		b.dragHintObj = Show(Make("dragHint"));
+		b.pauseButton = Button("pauseButton");
+		b.soundButton = Button("soundButton");
+		b.resumeButton = Button("resumeButton");
+		b.restartButton = Button("restartButton");
+		b.exitButton = Button("exitButton");
+		b.saveMeButton = Button("saveMeButton");
+		b.buyPanel = Show(Make("buyPanel"));
+		b.panelText = Label("panelText", b.buyPanel);
+		b.yesButton = Button("yesButton", b.buyPanel);
+		b.noButton = Button("noButton", b.buyPanel);
+		b.dialogPanel = Show(Make("dialogPanel"));
+		b.dialog = Label("dialog", b.dialogPanel);
+		Button("okButton", b.dialogPanel);
+		b.rewardAdPanel = Show(Make("rewardAdPanel"));
+		Label("rewardText", b.rewardAdPanel).text = "Watch a video for an extra life?";
+		Button("watchButton", b.rewardAdPanel);
+		Button("noThanksButton", b.rewardAdPanel);
+		b.loadingPanel = Show(Make("loadingPanel"));
+		Label("loadingText", b.loadingPanel).text = "Loading...";
+
+		b.road = Show(Make("road", null, 0, 0, -10));
+		Box(Make("roadTop", b.road, 0, 4.5f, 140), 4, 1, 300);
+		Box(Make("landLeft", null, -32, -37), 60, 1, 4000);
+		Box(Make("landRight", null, 32, -37), 60, 1, 4000);
+		b.jumpBall = Show(Make("jump", null, 0, 6.25f, 60));
+		Box(b.jumpBall, 4, 2.5f, 6);
+		b.coins = Make("coins", null, 0, 0, 80);
+		for (int i = 0; i < 3; i++) {
+			GameObject coin = Show(Make("coin" + i, b.coins, 0, 5.5f, 80 + 5 * i));
+			coin.tag = "Coin";
+			coin.AddComponent<MeshRenderer>();
+			coin.AddComponent<ParticleSystem>().Play();
+			Box(coin, 1, 1, 0.2f, true);
+		}
+		GameObject water = Show(Make("water", null, 0, 5.1f, 160));
+		water.tag = "Water";
+		Box(water, 4, 0.4f, 20, true);
+		GameObject bomb = Show(Make("bomb", null, 0, 5.5f, 350));
+		bomb.tag = "Bomb";
+		bomb.AddComponent<ParticleSystem>();
+		bomb.AddComponent<AudioSource>().clip = Clip("explosionSound");
+		bomb.AddComponent<MeshRenderer>();
+		Box(bomb, 1, 1, 1, true);
+		b.plane = Show(Make("plane", null, 0, 20, 40));
+		b.plane.AddComponent<Animator>();
+		b.rotator = new GameObject[3];
+		for (int i = 0; i < 3; i++) (b.rotator[i] = Show(Make("rotator" + i, null, i % 2 == 0 ? -6 : 6, 8, 30 + 40 * i))).AddComponent<Animator>();
+
+		b.cam = Show(Make("camera", null, 0, 7.5f, -10));
+		b.cam.tag = "MainCamera";
+		b.cam.AddComponent<Camera>();
+		b.cam.AddComponent<Animator>();
+		b.cam.transform.eulerAngles = new Vector3(13.5f, 0, 0);
+		CamController c = b.cam.AddComponent<CamController>();
+		c.ball = ball;
+		c.plane = b.plane;
 	}
 
 	static Slider Slider(string name, GameObject parent, float min, float max, float value) {

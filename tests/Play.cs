@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -29,6 +30,10 @@ public class Play {
 	}
 
 	public string Last => Screens.Last();
+
+	/// <summary>The numbers on the screen's line for the named object.</summary>
+	public static float[] Numbers(string screen, string name) =>
+		Regex.Matches(screen.Split("\n  " + name + " ")[1].Split('\n')[0], @"-?\d+(\.\d+)?").Select(m => float.Parse(m.Value)).ToArray();
 
 	public bool Saved(string key, object value) => Prefs.Contains("\n" + key + "=" + value + "\n");
 }
