@@ -88,7 +88,7 @@ static class Scenes {
 	}
 
 	// The ball rests at y 5.5 on a road 4 wide whose top is at 5; land lies far below on either side.
-	// The jump is 60 ahead, coins 80 ahead, water 150 ahead and the bomb 350 ahead.
+	// The jump is 60 ahead, coins 80 ahead, water 210 ahead and the bomb 350 ahead.
 	static void MainGame() {
 		GameObject ball = Show(Make("ball", null, 0, 5.5f, 0));
 		BallController b = ball.AddComponent<BallController>();
@@ -154,7 +154,7 @@ static class Scenes {
 			coin.AddComponent<ParticleSystem>().Play();
 			Box(coin, 1, 1, 0.2f, true);
 		}
-		GameObject water = Show(Make("water", null, 0, 5.1f, 160));
+		GameObject water = Show(Make("water", null, 0, 5.1f, 220));
 		water.tag = "Water";
 		Box(water, 4, 0.4f, 20, true);
 		GameObject bomb = Show(Make("bomb", null, 0, 5.5f, 350));

@@ -297,8 +297,8 @@ public class BallController : MonoBehaviour {
 			// The road is placed 10 units behind the ball so the ball never sees its edge.
 			positionZ = rb.transform.position.z - 10;
 			road.transform.position = new Vector3 (road.transform.position.x, road.transform.position.y, positionZ );
-			jumpBall.transform.position = new Vector3 (jumpBall.transform.position.x, jumpBall.transform.position.y, jumpBall.transform.position.x + switchOffset);
-			coins.transform.position = new Vector3 (coins.transform.position.x, coins.transform.position.y, coins.transform.position.x + switchOffset);
+			jumpBall.transform.position = new Vector3 (jumpBall.transform.position.x, jumpBall.transform.position.y, jumpBall.transform.position.z + switchOffset);
+			coins.transform.position = new Vector3 (coins.transform.position.x, coins.transform.position.y, coins.transform.position.z + switchOffset);
 			// maxSpeed grows at each road segment until the ball reaches newFactor × 70 = 105.
 			// incrSpeed doubles each time, so 0.1 gives steps of 0.1, 0.2, 0.4 and so on.
 			if (rb.velocity.magnitude < newFactor*70) {
@@ -504,10 +504,9 @@ public class BallController : MonoBehaviour {
 	public void onButtonClick(string param){
 		int coinsCount = PlayerPrefs.GetInt ("CoinsCount", 0);
 		if (param == "SaveMe") {
-			// The extra-life price is the same number as ACHV_5_DIST (1000 coins). Here the buy
-			// panel opens only with more than 1000 coins, so exactly 1000 shows the shortfall
-			// dialog.
-			if (ACHV_5_DIST < coinsCount) {
+			// The extra-life price is the same number as ACHV_5_DIST (1000 coins). The buy panel
+			// opens with 1000 coins or more, as onSaveMeClick accepts.
+			if (ACHV_5_DIST <= coinsCount) {
 				buyPanel.gameObject.SetActive (true);
 				panelText.text = "Get extra life?\nPay 1000 coins";	
 			} else {
@@ -690,6 +689,7 @@ public class BallController : MonoBehaviour {
 			rewardAdPanel.gameObject.SetActive (true);
 		}
 		gameOverText.text =  heading + "You travelled " + string.Format ("{0:0.#}", distanceTravelled) + " m";
+		updateAchievement ();
 		gameOver = true;
 		// The ball is deactivated here, so its Update and physics stop, while the buttons still
 		// act on this component.
@@ -777,7 +777,7 @@ public class BallController : MonoBehaviour {
 	public void onResumeClick(){
 		audioSource.PlayOneShot (clickSound);
 		isPaused = false;
-		audioSource.mute = PlayerPrefs.GetInt ("MuteSound", 1) == 1 ? true : false;
+		audioSource.mute = PlayerPrefs.GetInt ("MuteSound", 0) == 1 ? true : false;
 		pauseButton.gameObject.SetActive (true);
 		resumeButton.gameObject.SetActive (false);
 		restartButton.gameObject.SetActive (false);

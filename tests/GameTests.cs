@@ -64,7 +64,7 @@ public class GameTests {
 
 	[Fact]
 	public void BombExplodesAndEndsTheRun() {
-		Play play = new Play("KeepRollingMaxDistance=500", Game("touch 360 400", "frames 900", "frames 60"));
+		Play play = new Play("KeepRollingMaxDistance=500", Game("touch 360 400", "frames 890", "frames 60"));
 		Assert.Contains("sound: explosionSound", play.Screens[5]);
 		Assert.Matches("bomb at .* hidden particles", play.Screens[5]);
 		Assert.Contains("gameOverText \"Game Over...\\nYou travelled 69", play.Screens[5]);
@@ -76,10 +76,10 @@ public class GameTests {
 
 	[Fact]
 	public void WaterSplashesAndBrakes() {
-		Play play = new Play("", Game("touch 360 400", "frames 420", "frames 140"));
-		Assert.Matches(@"splash at \(0.0, 5.5, 1[56]\d.\d\) particles", play.Screens[5]);
+		Play play = new Play("", Game("touch 360 400", "frames 480", "frames 170"));
+		Assert.Matches(@"splash at \(0.0, 5.5, 2[12]\d.\d\) particles", play.Screens[5]);
 		Assert.True(Play.Numbers(play.Screens[5], "ball")[3] <= 7);
-		Assert.Matches(@"splash at \(0.0, 5.5, 1[7-9]\d.\d\)\n", play.Last);
+		Assert.Matches(@"splash at \(0.0, 5.5, 2[3-9]\d.\d\)\n", play.Last);
 	}
 
 	[Fact]
