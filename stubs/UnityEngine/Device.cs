@@ -13,7 +13,7 @@ namespace UnityEngine {
 		public static float timeScale = 1, deltaTime;
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended }
+	public enum TouchPhase { Began, Stationary, Ended }
 
 	public enum KeyCode { Escape }
 

@@ -10,7 +10,7 @@ namespace UnityEngine {
 		public string name;
 
 		public static void Destroy(Object obj, float t = 0) {
-			Engine.doomed.Add(new KeyValuePair<GameObject, float>((obj as Component)?.gameObject ?? (GameObject)obj, t));
+			Engine.doomed.Add(new KeyValuePair<GameObject, float>((GameObject)obj, t));
 		}
 	}
 
