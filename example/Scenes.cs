@@ -22,10 +22,7 @@ static class Scenes {
 	}
 
 	static void HomeScreen() {
-		GameObject root = Make("HomeScreen");
-		HomeScreenController c = root.AddComponent<HomeScreenController>();
-		root.AddComponent<AudioSource>();
-		controller = c;
+		HomeScreenController c = Controller<HomeScreenController>(Make("HomeScreen"));
 		c.clickSound = Clip("clickSound");
 		c.soundOnImg = Image("soundOn");
 		c.soundOffImg = Image("soundOff");
@@ -43,10 +40,7 @@ static class Scenes {
 	// A camera at z -10 looks at five balls in a row at the screen's middle height, ball i at x
 	// (i - 2) × 1.5, so that touches at x 27, 193, 360, 527 and 693 reach them; masks stand in front.
 	static void Shopping() {
-		GameObject root = Make("Shopping");
-		Shopping s = root.AddComponent<Shopping>();
-		root.AddComponent<AudioSource>();
-		controller = s;
+		Shopping s = Controller<Shopping>(Make("Shopping"));
 		s.clickSound = Clip("clickSound");
 		s.unlockSound = Clip("unlockSound");
 		s.upgradeParam = "";
@@ -91,13 +85,11 @@ static class Scenes {
 	// The jump is 60 ahead, coins 80 ahead, water 210 ahead and the bomb 350 ahead.
 	static void MainGame() {
 		GameObject ball = Show(Make("ball", null, 0, 5.5f, 0));
-		BallController b = ball.AddComponent<BallController>();
-		ball.AddComponent<AudioSource>();
+		BallController b = Controller<BallController>(ball);
 		ball.AddComponent<Rigidbody>();
 		ball.AddComponent<MeshRenderer>();
 		Box(ball, 1, 1, 1);
 		Show(Make("splash", ball, 0, 5.5f)).AddComponent<ParticleSystem>();
-		controller = b;
 		b.materials = new Material[5];
 		for (int i = 0; i < 5; i++) b.materials[i] = new Material("ball" + i, new Color(i / 4f, 0, 1 - i / 4f));
 		b.force = 10;
@@ -184,6 +176,14 @@ static class Scenes {
 		slider.maxValue = max;
 		slider.value = value;
 		return slider;
+	}
+
+	// Each controller requires an AudioSource beside it.
+	static T Controller<T>(GameObject go) where T : MonoBehaviour, new() {
+		go.AddComponent<AudioSource>();
+		T c = go.AddComponent<T>();
+		controller = c;
+		return c;
 	}
 
 	static GameObject Make(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0) {
