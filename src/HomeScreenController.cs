@@ -127,6 +127,11 @@ public class HomeScreenController : MonoBehaviour {
 		}
 	}
 
+	// The banner is a native view that outlives the scene, so it goes with the home screen.
+	void OnDestroy () {
+		bannerView.Destroy ();
+	}
+
 	//Toggles mute and updates the sound button image
 	public void onSoundClick(){
 		audioSource.PlayOneShot (clickSound);

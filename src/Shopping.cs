@@ -123,8 +123,9 @@ public class Shopping : MonoBehaviour {
 
 	public void onUnlock(int i){
 		// The price is 200 per index, so ball 3 costs 600. It is kept in coinsRequired for
-		// onPayClick.
+		// onPayClick. upgradeParam is cleared so that onPayClick unlocks the ball.
 		coinsRequired = i * 200;
+		upgradeParam = string.Empty;
 		nextButton.gameObject.SetActive (false);
 		backButton.gameObject.SetActive (false);
 		int coins = PlayerPrefs.GetInt ("CoinsCount", 0);

@@ -24,7 +24,10 @@ public class HomeScreenTests {
 
 	[Fact]
 	public void StartAndShopGoToTheShop() {
-		Assert.Contains("== Shopping", new Play("", "click onStartClick").Last);
+		Play play = new Play("", "click onStartClick", "click onBackClick");
+		Assert.Contains("== Shopping", play.Screens[1]);
+		Assert.DoesNotContain("banner ad", play.Screens[1]);
+		Assert.Equal(2, play.Last.Split("banner ad at Bottom").Length);
 		Assert.Contains("== Shopping", new Play("", "click onShoppinglick").Last);
 	}
 

@@ -35,6 +35,9 @@ public class ShopTests {
 		Assert.DoesNotContain("mask3", play.Last);
 		Assert.Contains("ball3 at (1.5, 0.0, 0.0) particles playing BallSelectAnim", play.Last);
 		Assert.True(play.Saved("CoinsCount", 100) && play.Saved("Ball3", 0) && play.Saved("BallSelection", 3));
+		play = new Play("CoinsCount=1000", Shop, "click onNextClick", "click onUpgradeClick MaxSpeed", "click onCancelClick", "click onBackClick", "touch 527 640", "click onPayClick");
+		Assert.DoesNotContain("mask3", play.Last);
+		Assert.True(play.Saved("CoinsCount", 400) && play.Saved("Ball3", 0) && !play.Prefs.Contains("MaxSpeedAllowed"));
 	}
 
 	[Fact]

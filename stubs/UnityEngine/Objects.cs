@@ -133,6 +133,8 @@ namespace UnityEngine {
 			if (pendingScene != null) {
 				string scene = pendingScene;
 				pendingScene = null;
+				foreach (MonoBehaviour b in objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.started).ToList())
+					Call(b, "OnDestroy");
 				objects.Clear();
 				doomed.Clear();
 				sceneBuilder(scene);

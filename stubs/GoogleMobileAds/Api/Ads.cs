@@ -1,6 +1,7 @@
 // Stand-in for the Google Mobile Ads plug-in (no ad network here): a load succeeds while the
 // phone's network is on, and each loaded ad shows once, printed instead of drawn.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api {
@@ -25,16 +26,28 @@ namespace GoogleMobileAds.Api {
 
 	public class AdFailedToLoadEventArgs : EventArgs { }
 
+	/// <summary>A native view: it stays on screen across scenes until destroyed.</summary>
 	public class BannerView {
+		/// <summary>Positions of the banners on screen, for the host to print.</summary>
+		public static readonly List<AdPosition> onScreen = new List<AdPosition>();
 		readonly AdPosition position;
-		bool loaded;
+		bool loaded, shown;
 
 		public BannerView(string adUnitId, AdSize adSize, AdPosition position) { this.position = position; }
 		public void LoadAd(AdRequest request) { loaded = AdRequest.Load("banner"); }
 
 		public void Show() {
-			if (loaded) Debug.Log("ad: banner shown at " + position);
+			if (loaded) {
+				Debug.Log("ad: banner shown at " + position);
+				onScreen.Add(position);
+				shown = true;
+			}
 			loaded = false;
+		}
+
+		public void Destroy() {
+			if (shown) onScreen.Remove(position);
+			shown = false;
 		}
 	}
 
