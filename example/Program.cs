@@ -102,6 +102,6 @@ static class Program {
 			if (animator != null && animator.enabled && animator.state != null) parts.Add("playing " + animator.state);
 			Console.WriteLine("  " + string.Join(" ", parts));
 		}
-		foreach (AdPosition position in BannerView.onScreen) Console.WriteLine("  banner ad at " + position);
+		foreach (BannerView banner in BannerView.onScreen) Console.WriteLine("  banner ad at " + banner.position);
 	}
 }

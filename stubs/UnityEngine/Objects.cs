@@ -133,7 +133,7 @@ namespace UnityEngine {
 			if (pendingScene != null) {
 				string scene = pendingScene;
 				pendingScene = null;
-				foreach (MonoBehaviour b in objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.started).ToList())
+				foreach (MonoBehaviour b in Behaviours.Where(b => b.started))
 					Call(b, "OnDestroy");
 				objects.Clear();
 				doomed.Clear();
@@ -142,9 +142,11 @@ namespace UnityEngine {
 			}
 		}
 
+		static List<MonoBehaviour> Behaviours => objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+
 		// Start runs once, before a behaviour's first other message; inactive objects get none.
 		static void Send(string message) {
-			foreach (MonoBehaviour b in objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList()) {
+			foreach (MonoBehaviour b in Behaviours) {
 				if (!b.gameObject.activeInHierarchy || !objects.Contains(b.gameObject)) continue;
 				if (!b.started) {
 					b.started = true;

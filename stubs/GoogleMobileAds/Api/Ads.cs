@@ -28,10 +28,10 @@ namespace GoogleMobileAds.Api {
 
 	/// <summary>A native view: it stays on screen across scenes until destroyed.</summary>
 	public class BannerView {
-		/// <summary>Positions of the banners on screen, for the host to print.</summary>
-		public static readonly List<AdPosition> onScreen = new List<AdPosition>();
-		readonly AdPosition position;
-		bool loaded, shown;
+		/// <summary>The banners on screen, for the host to print.</summary>
+		public static readonly List<BannerView> onScreen = new List<BannerView>();
+		public readonly AdPosition position;
+		bool loaded;
 
 		public BannerView(string adUnitId, AdSize adSize, AdPosition position) { this.position = position; }
 		public void LoadAd(AdRequest request) { loaded = AdRequest.Load("banner"); }
@@ -39,16 +39,12 @@ namespace GoogleMobileAds.Api {
 		public void Show() {
 			if (loaded) {
 				Debug.Log("ad: banner shown at " + position);
-				onScreen.Add(position);
-				shown = true;
+				onScreen.Add(this);
 			}
 			loaded = false;
 		}
 
-		public void Destroy() {
-			if (shown) onScreen.Remove(position);
-			shown = false;
-		}
+		public void Destroy() { onScreen.Remove(this); }
 	}
 
 	public class InterstitialAd {
