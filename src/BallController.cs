@@ -392,7 +392,6 @@ public class BallController : MonoBehaviour {
 				}
 				played = false;
 				y += 0.2f;
-				z = z;
 				plane.transform.position = new Vector3 (x, y, z);
 				// dropCount restarts at 50 while the plane climbs and becomes a per-frame
 				// countdown once dropping begins. At 50 the drop animation starts, at 40 the drop
@@ -448,7 +447,6 @@ public class BallController : MonoBehaviour {
 							dragHintObj.SetActive (false);
 						}
 						// How much do we have to change the X position?
-						Touch t = Input.GetTouch (0);
 
 						RaycastHit hit;
 						//Create a Ray on the tapped position
@@ -459,11 +457,7 @@ public class BallController : MonoBehaviour {
 							Vector3 pos = hit.point;
 							pos.z = rb.transform.position.z;
 							pos.y = rb.transform.position.y;
-							int sign = 1;
-							if (pos.x < 0)
-								sign *= -1;
 							if (Mathf.Abs (pos.x) > 0) {
-								pos.x = pos.x;
 								// The ball moves 40% of the way toward the touched point each
 								// frame, which gives smooth steering instead of a jump.
 								rb.transform.position = Vector3.Lerp (rb.transform.position, pos, 0.4f);
@@ -694,7 +688,6 @@ public class BallController : MonoBehaviour {
 		// The ball is deactivated here, so its Update and physics stop, while the buttons still
 		// act on this component.
 		gameObject.SetActive (false);
-		int freeConsumed = PlayerPrefs.GetInt ("FreeSaveMeConsumed", 0);
 		coinsCount = PlayerPrefs.GetInt ("CoinsCount", 0);
 		saveMeButton.gameObject.SetActive (true);
 		pauseButton.gameObject.SetActive (false);
