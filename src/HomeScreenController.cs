@@ -47,7 +47,7 @@ public class HomeScreenController : MonoBehaviour {
 		setSoundButtonImg ();
 		RequestBanner();
 		ShowAd ();
-		InitPlayInitService ();
+		InitPlayGamesService ();
 	}
 
 
@@ -55,7 +55,7 @@ public class HomeScreenController : MonoBehaviour {
 	/// Makes PlayGamesPlatform the Social.Active backend, so it must run before any Social call.
 	/// Debug logging is on only when isRelease is false.
 	/// </summary>
-	private void InitPlayInitService(){
+	private void InitPlayGamesService(){
 		PlayGamesClientConfiguration config = new PlayGamesClientConfiguration.Builder()
 			.RequireGooglePlus()
 				.Build();
